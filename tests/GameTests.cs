@@ -1,0 +1,130 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Each test builds the scene as the host does and plays it by the host's commands.
+public class GameTests
+{
+    Host host;
+
+    public GameTests()
+    {
+        PlayerPrefs.path = Path.GetTempFileName();
+    }
+
+    string Play(int fuel, int best, params string[] commands)
+    {
+        PlayerPrefs.SetInt("player_fuelCount", fuel);
+        PlayerPrefs.SetInt("score_value", best);
+        Engine.NewScene();
+        host = new Host();
+        return Play(commands);
+    }
+
+    string Play(params string[] commands)
+    {
+        string screen = host.Screen();
+        foreach (var command in commands)
+            screen = host.Do(command);
+        return screen;
+    }
+
+    [Fact]
+    public void StartShowsAFreshRunWithTheSavedBestAndFuel()
+    {
+        string screen = Play(3, 7);
+        Assert.StartsWith("Score      : 0 | Distance : 0m | Best Score : 7 | Fuel : 3\n", screen);
+        Assert.Contains("left : stopped at 0 deg", screen);
+        Assert.Contains("right: stopped at 0 deg", screen);
+        Assert.Contains("\npanels: \n", screen);
+    }
+
+    [Fact]
+    public void ALiftedLaneMovesAndAHeldLaneStops()
+    {
+        string screen = Play(0, 0, "up left", "wait 1");
+        Assert.Contains("Distance : 8m", screen);
+        Assert.Contains("left : moving at 100 deg", screen);
+        Assert.Contains("right: stopped at 0 deg", screen);
+        Assert.Contains("left : stopped at 100 deg", Play("down left"));
+    }
+
+    [Fact]
+    public void HoldingALaneCrashesItUnlessLiftedWithinAThirdOfASecond()
+    {
+        Assert.Contains("left : moving", Play(0, 0, "up left", "down left", "wait 0.25", "up left", "wait 1"));
+        string screen = Play("down left", "wait 0.35");
+        Assert.Contains("crash 1", screen);
+        Assert.False(host.ui.bg_Sound.GetComponent<AudioSource>().isPlaying);
+        Assert.True(host.ui.crash_Sound.GetComponent<AudioSource>().isPlaying);
+        Assert.Contains("\npanels: \n", screen);
+        Assert.Contains("\npanels: retry: Crashed!!!\n", Play("wait 1"));
+    }
+
+    [Fact]
+    public void PowerUpsShowByDistanceAndNosResetsThemAt500m()
+    {
+        Assert.Contains("power-ups: fuel\n", Play(0, 0, "up left", "wait 12.6"));
+        string screen = Play("pickup fuel");
+        Assert.Contains("Fuel : 1", screen);
+        Assert.Equal(1, PlayerPrefs.GetInt("player_fuelCount"));
+        Assert.Contains("that power-up is not there", Play("pickup fuel"));
+        Assert.Contains("power-ups: allgreen\n", Play("wait 25"));
+        screen = Play("pickup allgreen");
+        Assert.Contains("signals green green", screen);
+        Assert.DoesNotContain("red", screen);
+        Assert.Contains("loader: shown", screen);
+        Assert.Contains("power-ups: nos\n", Play("wait 12.5"));
+        float angle = host.main.leftTraffic.transform.eulerAngles.x;
+        Play("pickup nos", "wait 1");
+        Assert.Equal(150, (host.main.leftTraffic.transform.eulerAngles.x - angle + 360) % 360, 0.1);
+        Assert.Contains("power-ups: \n", Play("wait 11.5"));
+        Assert.Equal(500, host.main.double_Num);
+    }
+
+    [Fact]
+    public void AFuelCanBelowTheSavedCountKeepsTheSavedCount()
+    {
+        Play(3, 0, "up left", "wait 12.6", "pickup fuel");
+        Assert.Equal(3, host.main.player_fuelCount);
+        Assert.Equal(3, PlayerPrefs.GetInt("player_fuelCount"));
+    }
+
+    [Fact]
+    public void TheFuelButtonIsEnabledOnlyWithEnoughCans()
+    {
+        Assert.Contains("fuel button: enabled \"Fuel Can X 1\"", Play(1, 0));
+        Assert.Contains("fuel button: disabled", Play(0, 0));
+    }
+
+    [Fact]
+    public void TheBackKeyFreezesBothLanesAndOpensTheExitPanel()
+    {
+        string screen = Play(0, 0, "up left", "up right", "key escape", "wait 1");
+        Assert.Contains("Distance : 0m", screen);
+        Assert.Contains("left : stopped", screen);
+        Assert.Contains("right: stopped", screen);
+        Assert.Contains("\npanels: exit\n", screen);
+    }
+
+    [Fact]
+    public void RetryStartsAFreshRun()
+    {
+        Assert.Equal("retry is not shown", Play(0, 0, "click retry"));
+        string screen = Play("up left", "wait 2", "down left", "wait 1.5", "click retry");
+        Assert.StartsWith("Score      : 0 | Distance : 0m", screen);
+        Assert.Contains("crash 0", screen);
+        Assert.Contains("\npanels: \n", screen);
+    }
+
+    [Fact]
+    public void PowerUpRandomGivesZeroToSeven()
+    {
+        Play(0, 0);
+        for (int i = 0; i < 50; i++)
+        {
+            host.main.powerUp_Random();
+            Assert.InRange(host.main.powerUpNum, 0, 7);
+        }
+    }
+}
