@@ -16,7 +16,15 @@ public class Host
 
     static T Add<T>() where T : Component, new() => new GameObject().AddComponent<T>();
 
-    static GameObject[] Signals() => Enumerable.Range(0, 3).Select(i => Add<MeshRenderer>().gameObject).ToArray();
+    GameObject[] Signals(bool second) => Enumerable.Range(0, 3).Select(i =>
+    {
+        var signal = Add<MeshRenderer>().gameObject;
+        signal.AddComponent<BoxCollider>();
+        var script = signal.AddComponent<SignalScript>();
+        script.secondSignal = second;
+        script.main_script = main.gameObject;
+        return signal;
+    }).ToArray();
 
     public Host()
     {
@@ -41,10 +49,10 @@ public class Host
         main.Gover_text = Add<Text>();
         main.fuel_text = Add<Text>();
         main.fuel_useTxt = Add<Text>();
-        main.leftFirstSignal = Signals();
-        main.leftSecondSignal = Signals();
-        main.rightFirstSignal = Signals();
-        main.rightSecondSignal = Signals();
+        main.leftFirstSignal = Signals(false);
+        main.leftSecondSignal = Signals(true);
+        main.rightFirstSignal = Signals(false);
+        main.rightSecondSignal = Signals(true);
         main.powerUps = new[] { "FuelCan", "Allgreen", "NOS" }.Select(hittedObj =>
         {
             var powerUp = Add<MeshRenderer>().gameObject;
@@ -128,20 +136,32 @@ public class Host
                 main.retryFun();
                 break;
             default:
-                if (!line.StartsWith("wait ") || !float.TryParse(line.Substring(5), NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
+                string[] words = line.Split(' ');
+                if (words is ["reach" or "pass", "left" or "right", "first" or "second"])
+                {
+                    // The lane's car enters or leaves that signal.
+                    var signal = words[1] == "left"
+                        ? (words[2] == "first" ? main.leftFirstSignal : main.leftSecondSignal)
+                        : (words[2] == "first" ? main.rightFirstSignal : main.rightSecondSignal);
+                    signal[0].SendMessage(words[0] == "reach" ? "OnTriggerEnter" : "OnTriggerExit",
+                        (words[1] == "left" ? leftCar : rightCar).GetComponent<Collider>());
+                }
+                else if (words is ["wait", var time] && float.TryParse(time, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
+                    Wait(seconds);
+                else
                     return "unknown command: " + line;
-                Wait(seconds);
                 break;
         }
         return said + Screen();
     }
 
     string Lane(string name, bool gameOver, bool hold, GameObject traffic, Animator crash, string crashInt,
-        Animator police, GameObject[] first, GameObject[] second)
+        GameObject tap, Animator police, GameObject[] first, GameObject[] second)
     {
         string colour(GameObject[] signal) => signal[0].GetComponent<Renderer>().material.color == Color.red ? "red" : "green";
         return $"{name}: {(main.GameOver || gameOver || hold ? "stopped" : "moving")} at {MathF.Round(traffic.transform.eulerAngles.x)} deg"
-            + $", crash {crash.GetInteger(crashInt)}, police {(police.gameObject.activeSelf ? "shown" : "hidden")}"
+            + $", crash {crash.GetInteger(crashInt)}, tap {(tap.activeSelf ? "shown" : "hidden")}"
+            + $", police {(police.gameObject.activeSelf ? "shown" : "hidden")} {police.GetInteger("policeInt")}"
             + $", signals {colour(first)} {colour(second)}";
     }
 
@@ -156,9 +176,9 @@ public class Host
         return string.Join("\n",
             $"{main.Scr_Text.text} | {main.dist_text.text} | {main.pause_Best_ScrTxt.text} | Fuel : {main.fuel_text.text}",
             Lane("left ", main.leftGameOver, main.leftHold, main.leftTraffic, main.leftCrash, "leftInt",
-                main.leftPolice, main.leftFirstSignal, main.leftSecondSignal),
+                main.leftTap, main.leftPolice, main.leftFirstSignal, main.leftSecondSignal),
             Lane("right", main.rightGameOver, main.rightHold, main.rightTraffic, main.rightCrash, "rightInt",
-                main.rightPolice, main.rightFirstSignal, main.rightSecondSignal),
+                main.rightTap, main.rightPolice, main.rightFirstSignal, main.rightSecondSignal),
             "power-ups: " + string.Join(" ", shown),
             "loader: " + (main.Loader.activeSelf ? $"shown, {main.LoadingBar.GetComponent<Image>().fillAmount:0.00}" : "hidden"),
             "panels: " + string.Join(" | ", panels),

@@ -508,8 +508,7 @@ public class MainScript : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// This writes its pick into ranFirstrightCount, so after it runs that field holds the second
-	/// right signal's value rather than the first's.
+	/// The second right signal uses the opposite mapping to the first right signal.
 	/// </summary>
 	public void secondright_random_numbers() {
 		if (!GameOver) {
@@ -517,13 +516,13 @@ public class MainScript : MonoBehaviour {
 				randomsecondrightNumbers.Insert(UnityEngine.Random.Range(0,i + 1),i);
 			}
 			for (int n = 0; n < 1; n++) {
-				ranFirstrightCount = randomsecondrightNumbers [0];
+				ranSecondrightCount = randomsecondrightNumbers [0];
 			}
-			if (ranFirstrightCount == 0 || ranFirstrightCount == 3 || ranFirstrightCount == 5 || ranFirstrightCount == 7) {
+			if (ranSecondrightCount == 0 || ranSecondrightCount == 3 || ranSecondrightCount == 5 || ranSecondrightCount == 7) {
 				for (int i = 0; i < 3; i++) {
 					rightSecondSignal [i].GetComponent<Renderer> ().material.color = Color.red;
 				}
-			} else if (ranFirstrightCount == 2 || ranFirstrightCount == 4 || ranFirstrightCount == 6 || ranFirstrightCount == 1) {
+			} else if (ranSecondrightCount == 2 || ranSecondrightCount == 4 || ranSecondrightCount == 6 || ranSecondrightCount == 1) {
 				for (int i = 0; i < 3; i++) {
 					rightSecondSignal [i].GetComponent<Renderer> ().material.color = Color.green;
 				}

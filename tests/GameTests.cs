@@ -127,4 +127,70 @@ public class GameTests
             Assert.InRange(host.main.powerUpNum, 0, 7);
         }
     }
+
+    void Colour(GameObject[] signal, Color colour)
+    {
+        foreach (var light in signal)
+            light.GetComponent<Renderer>().material.color = colour;
+    }
+
+    [Fact]
+    public void StoppingAtRedTurnsTheSignalsGreenAndPassingScores()
+    {
+        Play(0, 0, "up left");
+        Colour(host.main.leftFirstSignal, Color.red);
+        Assert.Contains("tap shown", Play("reach left first"));
+        string screen = Play("down left", "wait 1.05");
+        Assert.Contains("left : stopped at 0 deg, crash 0, tap shown, police hidden 0, signals green green", screen);
+        screen = Play("up left", "pass left first");
+        Assert.StartsWith("Score      : 1 |", screen);
+        Assert.Contains("left : moving at 0 deg, crash 0, tap hidden", screen);
+        Assert.Equal(1, PlayerPrefs.GetInt("score_value"));
+        Assert.Equal(16, host.main.randomfirstleftNumbers.Count);
+    }
+
+    [Fact]
+    public void HoldingOnAfterTheSignalsTurnedGreenCrashes()
+    {
+        Play(0, 0, "up right");
+        Colour(host.main.rightSecondSignal, Color.red);
+        Assert.Contains("crash 1", Play("reach right second", "down right", "wait 2.5"));
+        Assert.Contains("\npanels: retry: Crashed!!!\n", Play("wait 1"));
+    }
+
+    [Fact]
+    public void RunningARedBringsThePolice()
+    {
+        Play(0, 0, "up left");
+        Colour(host.main.leftSecondSignal, Color.red);
+        string screen = Play("reach left second", "pass left second");
+        Assert.Contains("tap hidden, police shown 1", screen);
+        Assert.StartsWith("Score      : 0 |", screen);
+        Assert.Contains("\npanels: retry: Busted!!!\n", Play("wait 1"));
+    }
+
+    [Fact]
+    public void HoldingAtGreenCrashesAndPassingGreenScoresBelowTheBest()
+    {
+        Play(0, 5, "up left");
+        Colour(host.main.leftFirstSignal, Color.green);
+        Assert.StartsWith("Score      : 1 |", Play("reach left first", "pass left first"));
+        Assert.Equal(5, PlayerPrefs.GetInt("score_value"));
+        Colour(host.main.leftSecondSignal, Color.green);
+        Assert.Contains("crash 1", Play("reach left second", "down left", "wait 0.35"));
+    }
+
+    [Fact]
+    public void EachRightSignalKeepsItsOwnPick()
+    {
+        Play(0, 0);
+        int first = host.main.ranFirstrightCount;
+        for (int i = 0; i < 20; i++)
+        {
+            host.main.secondright_random_numbers();
+            bool red = host.main.rightSecondSignal[0].GetComponent<Renderer>().material.color == Color.red;
+            Assert.Equal(red, host.main.ranSecondrightCount is 0 or 3 or 5 or 7);
+            Assert.Equal(first, host.main.ranFirstrightCount);
+        }
+    }
 }
