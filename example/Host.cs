@@ -112,6 +112,17 @@ public class Host
         return "";
     }
 
+    // A button of the retry panel: a disabled one ignores the tap.
+    string Click(Button button, string name, Action listener)
+    {
+        if (!main.retryPanel.activeSelf)
+            return "the retry panel is not shown";
+        if (!button.interactable)
+            return $"the {name} button is disabled";
+        listener();
+        return Screen();
+    }
+
     public string Do(string line)
     {
         string said = "";
@@ -135,6 +146,8 @@ public class Host
                 ui.goverPage.SetActive(false);
                 main.retryFun();
                 break;
+            case "click fuel": return Click(ui.useFuelBtn, "fuel", main.useFuel_Fun);
+            case "click video": return Click(ui.videoBtn, "video", main.video_Fun);
             default:
                 string[] words = line.Split(' ');
                 if (words is ["reach" or "pass", "left" or "right", "first" or "second"])
@@ -182,6 +195,7 @@ public class Host
             "power-ups: " + string.Join(" ", shown),
             "loader: " + (main.Loader.activeSelf ? $"shown, {main.LoadingBar.GetComponent<Image>().fillAmount:0.00}" : "hidden"),
             "panels: " + string.Join(" | ", panels),
-            $"fuel button: {(ui.useFuelBtn.interactable ? "enabled" : "disabled")} \"{main.fuel_useTxt.text}\"");
+            $"fuel button: {(ui.useFuelBtn.interactable ? "enabled" : "disabled")} \"{main.fuel_useTxt.text}\""
+                + $" | video button: {(ui.videoBtn.interactable ? "enabled" : "disabled")}");
     }
 }

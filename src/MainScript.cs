@@ -696,6 +696,34 @@ public class MainScript : MonoBehaviour {
 		Game_Start = false;
 	}
 	/// <summary>
+	/// Continues the run for life_double fuel cans; the next continue costs twice as many.
+	/// </summary>
+	public void useFuel_Fun() {
+		player_fuelCount -= life_double;
+		PlayerPrefs.SetInt ("player_fuelCount", player_fuelCount);
+		fuel_text.text = player_fuelCount.ToString ();
+		life_double *= 2;
+		PlayerPrefs.SetInt ("life_double", life_double);
+		retryPanel.SetActive (false);
+		restart_Fun ();
+	}
+	/// <summary>
+	/// Continues the run once for a rewarded video, when the ad service reports it finished.
+	/// </summary>
+	public void video_Fun() {
+		ShowOptions options = new ShowOptions ();
+		options.resultCallback = videoResult_Fun;
+		Advertisement.Show ("rewardedVideo", options);
+	}
+	void videoResult_Fun(ShowResult result) {
+		if (result == ShowResult.Finished) {
+			videoplayed = true;
+			UI_Script.videoBtn.interactable = false;
+			retryPanel.SetActive (false);
+			restart_Fun ();
+		}
+	}
+	/// <summary>
 	/// Starts a fresh run: score and distance go to zero, the video option is re-armed and the
 	/// boost loader is cleared.
 	/// </summary>

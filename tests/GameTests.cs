@@ -193,4 +193,30 @@ public class GameTests
             Assert.Equal(first, host.main.ranFirstrightCount);
         }
     }
+
+    [Fact]
+    public void AFuelContinueSpendsTheCostAndDoublesIt()
+    {
+        string screen = Play(2, 0, "up left", "wait 1", "down left", "wait 1.5");
+        Assert.Contains("fuel button: enabled \"Fuel Can X 1\"", screen);
+        screen = Play("click fuel");
+        Assert.StartsWith("Score      : 0 | Distance : 8m | Best Score : 0 | Fuel : 1\n", screen);
+        Assert.Contains("left : stopped at 0 deg, crash 0", screen);
+        Assert.Contains("\npanels: \n", screen);
+        Assert.Contains("fuel button: disabled", Play("wait 0.1"));
+        Assert.Equal(1, PlayerPrefs.GetInt("player_fuelCount"));
+        Assert.Equal(2, PlayerPrefs.GetInt("life_double"));
+        Assert.Equal("the fuel button is disabled", Play("up left", "down left", "wait 1.5", "click fuel"));
+    }
+
+    [Fact]
+    public void AVideoContinuesOnceAndThenTheRunIsOver()
+    {
+        string screen = Play(0, 3, "up left", "down left", "wait 1.5", "click video");
+        Assert.Contains("\npanels: \n", screen);
+        Assert.Contains("video button: disabled", screen);
+        screen = Play("up left", "down left", "wait 1.5");
+        Assert.Contains("\npanels: game over: GameOver!!! Best Score: 3 Current Score: 0\n", screen);
+        Assert.Contains("video button: enabled", Play("click retry"));
+    }
 }
