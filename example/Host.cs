@@ -28,6 +28,7 @@ public class Host
 
     public Host()
     {
+        Engine.NewScene();
         leftCar.tag = "leftCar";
         rightCar.tag = "rightCar";
         main = Add<MainScript>();
@@ -95,7 +96,7 @@ public class Host
             Console.WriteLine(host.Do(line.Trim()));
     }
 
-    public void Wait(float seconds)
+    void Wait(float seconds)
     {
         for (int i = (int)MathF.Round(seconds / Dt); i > 0; i--)
             Engine.Frame(Dt);

@@ -75,13 +75,12 @@ namespace UnityEngine
 
     public class GameObject
     {
-        public string name, tag;
+        public string tag;
         public bool activeSelf = true;
         readonly List<Component> components = new List<Component>();
 
-        public GameObject(string name = null)
+        public GameObject()
         {
-            this.name = name;
             AddComponent<Transform>();
         }
 
@@ -196,6 +195,8 @@ namespace UnityEngine
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<(IEnumerator routine, float resumeAt)> routines = new List<(IEnumerator, float)>();
 
+        // Runs the routine to its next yield; a WaitForSeconds is met a hair early, so that float
+        // sums of frame times reach it.
         internal static void Resume(IEnumerator routine)
         {
             if (routine.MoveNext())

@@ -16,7 +16,6 @@ public class GameTests
     {
         PlayerPrefs.SetInt("player_fuelCount", fuel);
         PlayerPrefs.SetInt("score_value", best);
-        Engine.NewScene();
         host = new Host();
         return Play(commands);
     }
