@@ -54,7 +54,7 @@ public class Host
         main.leftSecondSignal = Signals(true);
         main.rightFirstSignal = Signals(false);
         main.rightSecondSignal = Signals(true);
-        main.powerUps = new[] { "FuelCan", "Allgreen", "NOS" }.Select(hittedObj =>
+        main.powerUps = new[] { "Allgreen", "FuelCan", "NOS" }.Select(hittedObj =>
         {
             var powerUp = Add<MeshRenderer>().gameObject;
             powerUp.AddComponent<BoxCollider>();
@@ -133,8 +133,8 @@ public class Host
             case "up right": main.OnrightMouseUp(); break;
             case "down left": main.OnleftMouseDown(); break;
             case "down right": main.OnrightMouseDown(); break;
-            case "pickup fuel": said = Pickup(0, leftCar); break;
-            case "pickup allgreen": said = Pickup(1, leftCar); break;
+            case "pickup fuel": said = Pickup(1, leftCar); break;
+            case "pickup allgreen": said = Pickup(0, leftCar); break;
             case "pickup nos": said = Pickup(2, rightCar); break;
             case "key escape":
                 Input.Press(KeyCode.Escape);
@@ -181,7 +181,7 @@ public class Host
 
     public string Screen()
     {
-        var shown = new[] { "fuel", "allgreen", "nos" }.Where((name, i) =>
+        var shown = new[] { "allgreen", "fuel", "nos" }.Where((name, i) =>
             main.powerUps[i].activeSelf && main.powerUps[i].GetComponent<Renderer>().enabled);
         var panels = new[] {
             (main.retryPanel, "retry: " + ui.retry_govertxt.text),

@@ -335,9 +335,8 @@ public class MainScript : MonoBehaviour {
 						leftTraffic.transform.Rotate (Vector3.right * Time.deltaTime * 100);
 					}
 				}
-				// Holding at red starts nextleftSignalFun every frame; the nextLeftRound flag set
-				// to false here is checked before the 1 s wait, so several overlapping coroutines
-				// can still run and each turn the lane's signals green if still held.
+				// Holding at red starts nextleftSignalFun every frame; only the first to end its 1 s
+				// wait turns the lane's signals green and sets nextLeftRound, so the rest do nothing.
 				if (leftHold && leftredhitted && !leftGameOver) {
 					nextLeftRound = false;
 					StartCoroutine (nextleftSignalFun ());
@@ -406,7 +405,7 @@ public class MainScript : MonoBehaviour {
 		if (!nextLeftRound) {
 			yield return new WaitForSeconds (1f);
 
-			if (leftHold) {
+			if (leftHold && !nextLeftRound) {
 				leftDelayCount = 0;
 				leftredhitted = false;
 				leftgreenhitted = true;
@@ -423,7 +422,7 @@ public class MainScript : MonoBehaviour {
 	IEnumerator nextrightSignalFun () {
 		if (!nextRightround) {
 			yield return new WaitForSeconds (1f);
-			if (rightHold) {
+			if (rightHold && !nextRightround) {
 				rightDelayCount = 0;
 				rightredhitted = false;
 				rightgreenhitted = true;
@@ -735,6 +734,7 @@ public class MainScript : MonoBehaviour {
 
 		ScoreNum = 0;
 		DistNum = 0;
+		double_Num = 0;
         UI_Script.pauseBut.SetActive(false);
 
 		Scr_Text.text = "Score      : " + ScoreNum;
@@ -783,6 +783,8 @@ public class MainScript : MonoBehaviour {
         UI_Script.pauseBut.SetActive(true);
 		for (int i = 0; i < 3; i++) {
 			powerUps [i].SetActive (false);
+			powerUps [i].gameObject.GetComponent<MeshRenderer>().enabled = true;
+			powerUps [i].gameObject.GetComponent<BoxCollider>().enabled = true;
 		}
 
 		allgreen_hitted = false;

@@ -63,28 +63,29 @@ public class GameTests
     [Fact]
     public void PowerUpsShowByDistanceAndNosResetsThemAt500m()
     {
-        Assert.Contains("power-ups: fuel\n", Play(0, 0, "up left", "wait 12.6"));
-        string screen = Play("pickup fuel");
+        Assert.Contains("power-ups: allgreen\n", Play(0, 0, "up left", "wait 12.6"));
+        string screen = Play("pickup allgreen");
+        Assert.Contains("signals green green", screen);
+        Assert.DoesNotContain("red", screen);
+        Assert.Contains("loader: shown", Play("wait 1"));
+        Assert.Contains("power-ups: fuel\n", Play("wait 24"));
+        screen = Play("pickup fuel");
         Assert.Contains("Fuel : 1", screen);
         Assert.Equal(1, PlayerPrefs.GetInt("player_fuelCount"));
         Assert.Contains("that power-up is not there", Play("pickup fuel"));
-        Assert.Contains("power-ups: allgreen\n", Play("wait 25"));
-        screen = Play("pickup allgreen");
-        Assert.Contains("signals green green", screen);
-        Assert.DoesNotContain("red", screen);
-        Assert.Contains("loader: shown", screen);
         Assert.Contains("power-ups: nos\n", Play("wait 12.5"));
         float angle = host.main.leftTraffic.transform.eulerAngles.x;
         Play("pickup nos", "wait 1");
         Assert.Equal(150, (host.main.leftTraffic.transform.eulerAngles.x - angle + 360) % 360, 0.1);
         Assert.Contains("power-ups: \n", Play("wait 11.5"));
         Assert.Equal(500, host.main.double_Num);
+        Assert.Contains("power-ups: allgreen\n", Play("down left", "wait 1.5", "click retry", "up left", "wait 12.6"));
     }
 
     [Fact]
     public void AFuelCanBelowTheSavedCountKeepsTheSavedCount()
     {
-        Play(3, 0, "up left", "wait 12.6", "pickup fuel");
+        Play(3, 0, "up left", "wait 37.6", "pickup fuel");
         Assert.Equal(3, host.main.player_fuelCount);
         Assert.Equal(3, PlayerPrefs.GetInt("player_fuelCount"));
     }
@@ -110,10 +111,11 @@ public class GameTests
     public void RetryStartsAFreshRun()
     {
         Assert.Equal("retry is not shown", Play(0, 0, "click retry"));
-        string screen = Play("up left", "wait 2", "down left", "wait 1.5", "click retry");
+        string screen = Play("up left", "wait 12.6", "pickup allgreen", "down left", "wait 1.5", "click retry");
         Assert.StartsWith("Score      : 0 | Distance : 0m", screen);
         Assert.Contains("crash 0", screen);
         Assert.Contains("\npanels: \n", screen);
+        Assert.Contains("power-ups: allgreen\n", Play("up left", "wait 12.6"));
     }
 
     [Fact]
@@ -151,9 +153,12 @@ public class GameTests
     [Fact]
     public void HoldingOnAfterTheSignalsTurnedGreenCrashes()
     {
-        Play(0, 0, "up right");
+        Play(0, 0, "up left", "up right");
+        Colour(host.main.leftFirstSignal, Color.red);
         Colour(host.main.rightSecondSignal, Color.red);
-        Assert.Contains("crash 1", Play("reach right second", "down right", "wait 2.5"));
+        Play("reach left first", "reach right second", "down left", "down right", "wait 1.5");
+        Assert.Equal(1, host.main.leftCrash.GetInteger("leftInt"));
+        Assert.Equal(1, host.main.rightCrash.GetInteger("rightInt"));
         Assert.Contains("\npanels: retry: Crashed!!!\n", Play("wait 1"));
     }
 
