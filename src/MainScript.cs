@@ -310,8 +310,8 @@ public class MainScript : MonoBehaviour {
 					Nos_hitted = false;
 					for (int i = 0; i < 3; i++) {
 						powerUps [i].SetActive (false);
-						powerUps [i].gameObject.GetComponent<MeshRenderer>().enabled = true;
-						powerUps [i].gameObject.GetComponent<BoxCollider>().enabled = true;
+						powerUps [i].GetComponent<MeshRenderer>().enabled = true;
+						powerUps [i].GetComponent<BoxCollider>().enabled = true;
 					}
 					double_Num += 500;
 				}
@@ -783,8 +783,8 @@ public class MainScript : MonoBehaviour {
         UI_Script.pauseBut.SetActive(true);
 		for (int i = 0; i < 3; i++) {
 			powerUps [i].SetActive (false);
-			powerUps [i].gameObject.GetComponent<MeshRenderer>().enabled = true;
-			powerUps [i].gameObject.GetComponent<BoxCollider>().enabled = true;
+			powerUps [i].GetComponent<MeshRenderer>().enabled = true;
+			powerUps [i].GetComponent<BoxCollider>().enabled = true;
 		}
 
 		allgreen_hitted = false;
